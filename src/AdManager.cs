@@ -1,0 +1,273 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// 广告管理器
+/// </summary>
+public class AdManager
+{
+    #region 单粒
+    private static AdManager instance;
+    /// <summary>
+    /// Created on first access.
+    /// </summary>
+    public static AdManager Instance
+    {
+        get
+        {
+            if(instance == null)
+            {
+                instance = new AdManager();
+            }
+            return instance;
+        }
+    }
+
+    private AdManager()
+    {
+        this.adDic = new Dictionary<AdEnum, AdBase>();
+    }
+    #endregion 单粒
+
+    private Dictionary<AdEnum, AdBase> adDic;
+
+    public bool UseAd => PlatformController.instance.UseAd;
+
+    /// <summary>
+    /// Each network is added at most once; a repeat call with the same AdEnum is ignored, along
+    /// with its obj. Unknown enum values build an AdMob network but store it under the given key.
+    /// </summary>
+    public void AddAdPlantform(AdEnum adEnum,object obj)
+    {
+        if (this.adDic.ContainsKey(adEnum))
+            return;
+
+        AdBase ad;
+
+        switch (adEnum)
+        {
+            case AdEnum.AdMob:
+                ad = new Ad_AdMob();
+                ad.Init(obj);
+                break;
+            case AdEnum.UnityAd:
+                ad = new Ad_UnityAd();
+                ad.Init(obj);
+                break;
+            default:
+                ad = new Ad_AdMob();
+                ad.Init(obj);
+                break;
+        }
+        // Handlers are wired only after Init, so events raised during Init are not forwarded.
+        ad.SetHandleInterstitialAdsIsLoaded(OnHandleIntersitialAdIsLoad);
+        ad.SetHandleInterstitialAdClosed(OnHandleIntersitialAdClosed);
+        ad.SetHandleRewardBasedVideoIsLoaded(OnHandleRewardBasedVideoIsLoaded);
+        ad.SetHandleRewardVideoOpenAction(OnHandleRewardVideoOpenAction);
+        ad.SetHandleRewardBasedVideoRewarded(OnHandleRewardBasedVideoRewarded);
+        this.adDic.Add(adEnum, ad);
+    }
+
+
+    private event System.Action handleRewardBasedVideoIsLoaded;
+    public event System.Action HandleRewardBasedVideoIsLoaded
+    {
+        add { handleRewardBasedVideoIsLoaded += value; }
+        remove { handleRewardBasedVideoIsLoaded -= value; }
+    }
+
+    private event System.Action handleRewardVideoOpenAction;
+    public event System.Action HandleRewardVideoOpenAction
+    {
+        add { handleRewardVideoOpenAction += value; }
+        remove { handleRewardVideoOpenAction -= value; }
+    }
+
+    private event System.Action<string, double,object> handleRewardBasedVideoRewarded;
+    public event System.Action<string, double, object> HandleRewardBasedVideoRewarded
+    {
+        add { handleRewardBasedVideoRewarded += value; }
+        remove { handleRewardBasedVideoRewarded -= value; }
+    }
+
+    /// <summary>
+    /// Asks every network to load; each network decides whether to send a request.
+    /// </summary>
+    public void LoadRewardVideoAd()
+    {
+        var valuer = this.adDic.GetEnumerator();
+        while (valuer.MoveNext())
+        {
+            valuer.Current.Value.LoadRewardedVideoAds(null);
+        }
+        valuer.Dispose();
+    }
+
+    /// <summary>
+    /// True if any network has a rewarded video ready. The result does not say which network, so
+    /// ShowRewardVideoAd searches again.
+    /// </summary>
+    public bool IsLoadRewardVideoAd()
+    {
+        var valuer = this.adDic.GetEnumerator();
+        while (valuer.MoveNext())
+        {
+            if (valuer.Current.Value.RewardBasedVideoIsLoaded())
+            {
+                return true;
+            }
+        }
+        valuer.Dispose();
+        return false;
+    }
+
+    /// <summary>
+    /// Tries networks in random order and shows the first one that is ready. If none is ready,
+    /// nothing is shown and nothing is reported. Example with two networks: the list starts as
+    /// [0,1]; if 1 is picked and not ready, it is removed and 0 is tried next.
+    /// </summary>
+    public void ShowRewardVideoAd()
+    {
+        List<AdBase> adBases = new List<AdBase>();
+        List <int> RndNumber = new List<int>();
+
+        int dicLength = 0;
+        var valuer = this.adDic.GetEnumerator();
+        while (valuer.MoveNext())
+        {
+            adBases.Add(valuer.Current.Value);
+            RndNumber.Add(dicLength);
+            dicLength += 1;
+        }
+        valuer.Dispose();
+
+        while(RndNumber.Count > 0)
+        {
+            // Random.Range with ints excludes the upper bound, so the position always falls inside
+            // RndNumber.
+            int l = RndNumber[UnityEngine.Random.Range(0, RndNumber.Count)];
+            if (adBases[l].RewardBasedVideoIsLoaded())
+            {
+                adBases[l].ShowRewardVideoAds();
+                break;
+            }
+            else
+            {
+                // Removing by value is exact because each index is in the list only once.
+                RndNumber.Remove(l);
+            }
+        }
+    }
+
+    private void OnHandleRewardBasedVideoRewarded(string type, double reward, object obj)
+    {
+        if(this.handleRewardBasedVideoRewarded != null)
+            this.handleRewardBasedVideoRewarded(type, reward,obj);
+    }
+
+    private void OnHandleRewardBasedVideoIsLoaded()
+    {
+        if(this.handleRewardBasedVideoIsLoaded != null)
+            this.handleRewardBasedVideoIsLoaded();
+    }
+
+    private void OnHandleRewardVideoOpenAction()
+    {
+        if (this.handleRewardVideoOpenAction != null)
+            this.handleRewardVideoOpenAction();
+    }
+
+
+    #region 插页式
+
+    /// <summary>
+    /// Raised when an interstitial closes, through OnHandleIntersitialAdClosed.
+    /// </summary>
+    private event System.Action handleInterstitialAd;
+    public event System.Action HandleInterstitialAd
+    {
+        add { handleInterstitialAd += value; }
+        remove { handleInterstitialAd -= value; }
+    }
+
+    private event System.Action handleInterstitialAdIsLoaded;
+    public event System.Action HandleInterstitialAdIsLoaded
+    {
+        add { handleInterstitialAdIsLoaded += value; }
+        remove { handleInterstitialAdIsLoaded -= value; }
+    }
+
+    public void LoadIntersitialAd()
+    {
+        var valuer = this.adDic.GetEnumerator();
+        while (valuer.MoveNext())
+        {
+            valuer.Current.Value.LoadInterstitialAds(null);
+        }
+        valuer.Dispose();
+    }
+
+    public bool IsLoadIntersitialAd()
+    {
+        var valuer = this.adDic.GetEnumerator();
+        while (valuer.MoveNext())
+        {
+            if (valuer.Current.Value.InterstitialAdsIsLoaded())
+            {
+                return true;
+            }
+        }
+        valuer.Dispose();
+        return false;
+    }
+
+    /// <summary>
+    /// Same random search as ShowRewardVideoAd, using interstitial readiness.
+    /// </summary>
+    public void ShowIntersitialAd()
+    {
+        List<AdBase> adBases = new List<AdBase>();
+        List<int> RndNumber = new List<int>();
+
+        int dicLength = 0;
+        var valuer = this.adDic.GetEnumerator();
+        while (valuer.MoveNext())
+        {
+            adBases.Add(valuer.Current.Value);
+            RndNumber.Add(dicLength);
+            dicLength += 1;
+        }
+        valuer.Dispose();
+
+        while (RndNumber.Count > 0)
+        {
+            int l = RndNumber[UnityEngine.Random.Range(0, RndNumber.Count)];
+            if (adBases[l].InterstitialAdsIsLoaded())
+            {
+                adBases[l].ShowInterstitialAds();
+                break;
+            }
+            else
+            {
+                RndNumber.Remove(l);
+            }
+        }
+    }
+
+   
+    private void OnHandleIntersitialAdClosed()
+    {
+        if (this.handleInterstitialAd != null)
+            this.handleInterstitialAd();
+    }
+
+    private void OnHandleIntersitialAdIsLoad()
+    {
+        if (this.handleInterstitialAdIsLoaded != null)
+            this.handleInterstitialAdIsLoaded();
+    }
+
+    #endregion 插页式
+
+}

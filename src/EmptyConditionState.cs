@@ -1,0 +1,6 @@
+/// <summary>
+/// Does nothing; it keeps the machine idle when no game is running.
+/// </summary>
+public class EmptyConditionState : EntityState<WinConditionManager>
+{
+}

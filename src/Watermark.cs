@@ -1,0 +1,7 @@
+using UnityEngine;
+using UnityEngine.UI;
+/// <summary>
+/// Has no members.
+/// </summary>
+public class Watermark : MonoBehaviour {
+}
