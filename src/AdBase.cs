@@ -10,6 +10,8 @@ public abstract class AdBase
 
     protected System.Action rewardVideoOpenAction;
 
+    protected System.Action rewardVideoCloseAction;
+
     /// <summary>
     /// Arguments are reward type, amount and an extra object; AdMob passes null for the extra
     /// object.
@@ -48,6 +50,11 @@ public abstract class AdBase
         this.rewardVideoAction = action;
     }
 
+    public virtual void SetHandleRewardVideoCloseAction(System.Action action)
+    {
+        this.rewardVideoCloseAction = action;
+    }
+
 
     public abstract void LoadInterstitialAds(object obj);
 
@@ -65,6 +72,27 @@ public abstract class AdBase
     public virtual void SetHandleInterstitialAdsIsLoaded(System.Action action)
     {
         this.interstitialAdLoadedAction = action;
+    }
+
+    /// <summary>
+    /// Native ads: only networks that serve them override these; the defaults do nothing.
+    /// </summary>
+    public virtual void LoadNativeAd(object obj)
+    {
+    }
+
+    public virtual bool ShowNativeAd()
+    {
+        return false;
+    }
+
+    public virtual void CloseNativeAd()
+    {
+    }
+
+    public virtual bool NativeAdIsLoaded()
+    {
+        return false;
     }
 
 }

@@ -35,6 +35,11 @@ public class AdManager
     public bool UseAd => PlatformController.instance.UseAd;
 
     /// <summary>
+    /// Nothing in this version removes ads, so this stays false.
+    /// </summary>
+    public bool RemoveAd { get; private set; }
+
+    /// <summary>
     /// Each network is added at most once; a repeat call with the same AdEnum is ignored, along
     /// with its obj. Unknown enum values build an AdMob network but store it under the given key.
     /// </summary>
@@ -66,6 +71,7 @@ public class AdManager
         ad.SetHandleRewardBasedVideoIsLoaded(OnHandleRewardBasedVideoIsLoaded);
         ad.SetHandleRewardVideoOpenAction(OnHandleRewardVideoOpenAction);
         ad.SetHandleRewardBasedVideoRewarded(OnHandleRewardBasedVideoRewarded);
+        ad.SetHandleRewardVideoCloseAction(OnHandleRewardVideoCloseAction);
         this.adDic.Add(adEnum, ad);
     }
 
@@ -82,6 +88,13 @@ public class AdManager
     {
         add { handleRewardVideoOpenAction += value; }
         remove { handleRewardVideoOpenAction -= value; }
+    }
+
+    private event System.Action handleRewardVideoCloseAction;
+    public event System.Action HandleRewardVideoCloseAction
+    {
+        add { handleRewardVideoCloseAction += value; }
+        remove { handleRewardVideoCloseAction -= value; }
     }
 
     private event System.Action<string, double,object> handleRewardBasedVideoRewarded;
@@ -177,6 +190,34 @@ public class AdManager
         if (this.handleRewardVideoOpenAction != null)
             this.handleRewardVideoOpenAction();
     }
+
+    private void OnHandleRewardVideoCloseAction()
+    {
+        if (this.handleRewardVideoCloseAction != null)
+            this.handleRewardVideoCloseAction();
+    }
+
+    #region 原生
+    public void ShowNativeAd()
+    {
+        var valuer = this.adDic.GetEnumerator();
+        while (valuer.MoveNext())
+        {
+            valuer.Current.Value.ShowNativeAd();
+        }
+        valuer.Dispose();
+    }
+
+    public void CloseNativeAd()
+    {
+        var valuer = this.adDic.GetEnumerator();
+        while (valuer.MoveNext())
+        {
+            valuer.Current.Value.CloseNativeAd();
+        }
+        valuer.Dispose();
+    }
+    #endregion 原生
 
 
     #region 插页式

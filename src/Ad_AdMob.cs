@@ -137,6 +137,9 @@ public class Ad_AdMob : AdBase
 
     private void HandleRewardBasedVideoClosed(object sender, EventArgs args)
     {
+        if (rewardVideoCloseAction != null)
+            rewardVideoCloseAction();
+
         // Showing uses up the loaded video, so the next one is requested after close.
         this.ReLoadRewardBasedVideo();
         UnityEngine.Debug.Log("HandleRewardBasedVideoClosed event received");

@@ -41,6 +41,13 @@ public class Ad_BaiSiAd : AdBase, IAdHelper
         return adAppHelper.Call<bool>("isFullAdLoaded");
     }
     /// <summary>
+    /// Loading is not tracked for this network.
+    /// </summary>
+    public override bool InterstitialAdsIsLoading()
+    {
+        return false;
+    }
+    /// <summary>
     /// 播放插屏广告
     /// </summary>
     public override bool ShowInterstitialAds()
@@ -74,6 +81,13 @@ public class Ad_BaiSiAd : AdBase, IAdHelper
             LoadRewardedVideoAds(null);
         }
         return canShow;
+    }
+    /// <summary>
+    /// Loading is not tracked for this network.
+    /// </summary>
+    public override bool RewardBasedVideoIsLoading()
+    {
+        return false;
     }
     /// <summary>
     /// 播放激励视频

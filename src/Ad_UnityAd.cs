@@ -54,7 +54,7 @@ public class Ad_UnityAd : AdBase
 
     /// <summary>
     /// Only Finished grants a reward, with type "Finished" and a fixed amount of 500. Skipped and
-    /// Failed grant nothing.
+    /// Failed grant nothing. Every result then raises the close action.
     /// </summary>
     private void HandleShowResult(ShowResult result)
     {
@@ -69,6 +69,8 @@ public class Ad_UnityAd : AdBase
             case ShowResult.Failed:
                 break;
         }
+        if (rewardVideoCloseAction != null)
+            rewardVideoCloseAction();
     }
 
     public override void LoadInterstitialAds(object obj)

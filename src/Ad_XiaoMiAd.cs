@@ -38,6 +38,14 @@ public class Ad_XiaoMiAd : AdBase, IAdHelper
     }
 
     /// <summary>
+    /// Loading is not tracked for this network.
+    /// </summary>
+    public override bool InterstitialAdsIsLoading()
+    {
+        return false;
+    }
+
+    /// <summary>
     /// 播放插屏广告
     /// </summary>
     public override bool ShowInterstitialAds()
@@ -103,6 +111,14 @@ public class Ad_XiaoMiAd : AdBase, IAdHelper
     public override bool RewardBasedVideoIsLoaded()
     {
         // This network serves no rewarded video, so all reward calls are no-ops and report false.
+        return false;
+    }
+
+    /// <summary>
+    /// No rewarded video on this network, so none is loading.
+    /// </summary>
+    public override bool RewardBasedVideoIsLoading()
+    {
         return false;
     }
 

@@ -12,10 +12,17 @@ public class CreateCommand : ICommand
     
     private string path;
 
+    private Vector3 euler;
+
     public CreateCommand(Vector3 pos, string path = "Bullet/NormalBullet")
     {
         this.position = pos;
         this.path = path;
+    }
+
+    public CreateCommand(Vector3 pos, Vector3 euler, string path) : this(pos, path)
+    {
+        this.euler = euler;
     }
 
     protected override void Do(object obj)
@@ -24,7 +31,7 @@ public class CreateCommand : ICommand
         bullet = trans.GetComponent<EntityBase>();
         trans.gameObject.SetActive(true);
         trans.position = position;
-        trans.eulerAngles = Vector3.zero;
+        trans.eulerAngles = euler;
         SingletonBehaviour<BattleFieldManager>.instance.AddEntity(bullet);
     }
     

@@ -1,8 +1,9 @@
 using UnityEngine;
 
 /// <summary>
-/// Upgrades, coins and best score are kept in PlayerPrefs, with defaults written on first run. The
-/// run's rewind reserve and time state live only in memory.
+/// Upgrades, coins, best score, the unlocked level and the creator types' high scores are kept in
+/// PlayerPrefs, with defaults written on first run. The run's rewind reserve, power-up boost and
+/// time state live only in memory.
 /// </summary>
 public class GameData : Singleton<GameData>
 {
@@ -11,6 +12,8 @@ public class GameData : Singleton<GameData>
     private const string RECOVER_SPEED_KEY = "RECOVER_SPEED_KEY";
     private const string PLAYER_MONEY_KEY = "PLAYER_MONEY_KEY";
     private const string BEST_SCORE_KEY = "BEST_SCORE_KEY";
+    private const string CURRENT_LEVEL_KEY = "CURRENT_LEVEL_KEY";
+    private const string LEVEL_SCORE_KEY = "LEVEL_SCORE_KEY_";
 
     private float maxTimeBack;
     public float MaxTimeBack{
@@ -29,6 +32,13 @@ public class GameData : Singleton<GameData>
     public int PlayerMoney{ get; private set; }
     public float BestScore { get; private set; }
     public int GameOverTimes { get; private set; }
+    public LevelConfigDataJson LevelConfig { get; private set; }
+    public int CurrentLevel { get; private set; }
+
+    /// <summary>
+    /// The power-up boost of this run, taken off again in GameOver.
+    /// </summary>
+    private float tempPlayerSpeed, tempMaxTimeBack, tempRecoverSpeed;
 
     /// <summary>
     /// Seconds of rewind left in this run. It is not saved, and Init starts it full.
@@ -85,6 +95,16 @@ public class GameData : Singleton<GameData>
         {
             BestScore = 0;
             PlayerPrefs.SetFloat(BEST_SCORE_KEY, BestScore);
+        }
+
+        LevelConfig = ReadJson.GetT<LevelConfigDataJson>(JsonEnum.LevelConfigDataJson.ToString());
+        if(PlayerPrefs.HasKey(CURRENT_LEVEL_KEY))
+        {
+            CurrentLevel = PlayerPrefs.GetInt(CURRENT_LEVEL_KEY);
+        }else
+        {
+            CurrentLevel = LevelConfig.Data[0].LevelId;
+            PlayerPrefs.SetInt(CURRENT_LEVEL_KEY, CurrentLevel);
         }
 
         currentTimeBack = MaxTimeBack;
@@ -171,10 +191,52 @@ public class GameData : Singleton<GameData>
         }
     }
 
+    public void Temp_SetPlayerSpeed(float speed)
+    {
+        PlayerSpeed += speed;
+        tempPlayerSpeed += speed;
+    }
+
+    public void Temp_SetRecoverSpeed(float recoverSpeed)
+    {
+        RecoverSpeed += recoverSpeed;
+        tempRecoverSpeed += recoverSpeed;
+    }
+
+    public void Temp_SetMaxTimeBack(float time)
+    {
+        MaxTimeBack += time;
+        tempMaxTimeBack += time;
+    }
+
+    /// <summary>
+    /// The high score kept for a creator type; 0 until one is kept.
+    /// </summary>
+    public float LeveScore(LevelEnemyCreaterConfigDataEnum type)
+    {
+        return PlayerPrefs.GetFloat(LEVEL_SCORE_KEY + type);
+    }
+
+    /// <summary>
+    /// The level after id; the last level (also for an unknown id) answers itself.
+    /// </summary>
+    public LevelConfigData NextLevelConfigForID(int id)
+    {
+        for(int i = 0; i < LevelConfig.Data.Length - 1; i++)
+        {
+            if(LevelConfig.Data[i].LevelId == id)
+            {
+                return LevelConfig.Data[i + 1];
+            }
+        }
+        return LevelConfig.Data[LevelConfig.Data.Length - 1];
+    }
+
     public void TimeGoOn()
     {
         TimeState = TimeStateEnum.GoOn;
         SingletonBehaviour<SoundManager>.instance.PlayGoOn();
+        GameEvent.EventBase<NotifyGameGoOn>.defaultInstance.Trigger();
     }
 
     public void TimeBack()
@@ -191,9 +253,37 @@ public class GameData : Singleton<GameData>
         GameEvent.EventBase<NotifyGamePause>.defaultInstance.Trigger();
     }
 
+    /// <summary>
+    /// time is the run's score, kept as the high score of the level's creator type (endless runs
+    /// too); a won normal level unlocks the next one.
+    /// </summary>
+    public void GameOver(bool normal, bool win, float time, int levelId)
+    {
+        NotifyGameOver notify = GameEvent.EventBase<NotifyGameOver>.defaultInstance;
+        notify.Normal = normal;
+        notify.Win = win;
+        notify.Score = time;
+        notify.LevelId = levelId;
+        if(normal && win && NextLevelConfigForID(levelId).LevelId > CurrentLevel)
+        {
+            CurrentLevel = NextLevelConfigForID(levelId).LevelId;
+            PlayerPrefs.SetInt(CURRENT_LEVEL_KEY, CurrentLevel);
+        }
+        LevelEnemyCreaterConfigDataEnum type = System.Array.Find(LevelConfig.Data, d => d.LevelId == levelId).LevelEnemyCreaterConfigDataType;
+        if(time > LeveScore(type))
+        {
+            PlayerPrefs.SetFloat(LEVEL_SCORE_KEY + type, time);
+        }
+        GameOver();
+    }
+
     public void GameOver()
     {
         TimeState = TimeStateEnum.End;
+        PlayerSpeed -= tempPlayerSpeed;
+        MaxTimeBack -= tempMaxTimeBack;
+        RecoverSpeed -= tempRecoverSpeed;
+        tempPlayerSpeed = tempMaxTimeBack = tempRecoverSpeed = 0;
         // An ad shows on the 1st, 3rd and 5th game over of a session, when the count is 0, 2 and
         // 4. The count is not saved, so it restarts each launch.
         if(GameOverTimes % 2 == 0 && AdManager.Instance.UseAd )

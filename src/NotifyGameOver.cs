@@ -6,5 +6,11 @@ using UnityEngine;
 /// </summary>
 public class NotifyGameOver : GameEvent.EventBase<NotifyGameOver>
 {
-    
+    public bool Normal { get; set; }
+
+    public bool Win { get; set; }
+
+    public float Score { get; set; }
+
+    public int LevelId { get; set; }
 }

@@ -1,0 +1,4 @@
+public enum AdEnum {
+	AdMob,
+	UnityAd
+}

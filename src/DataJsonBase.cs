@@ -1,0 +1,10 @@
+using System;
+
+/// <summary>
+/// A table as JsonUtility reads it: {"Data":[...]}.
+/// </summary>
+[Serializable]
+public class DataJsonBase<T>
+{
+    public T[] Data;
+}

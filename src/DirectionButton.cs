@@ -1,0 +1,26 @@
+using UnityEngine;
+using UnityEngine.EventSystems;
+
+/// <summary>
+/// An on-screen direction button: pointer down and up set IsDown and call change.
+/// </summary>
+public class DirectionButton : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
+{
+    public bool IsDown { get; private set; }
+
+    public System.Action change;
+
+    public void OnPointerDown(PointerEventData eventData)
+    {
+        IsDown = true;
+        if(change != null)
+            change();
+    }
+
+    public void OnPointerUp(PointerEventData eventData)
+    {
+        IsDown = false;
+        if(change != null)
+            change();
+    }
+}

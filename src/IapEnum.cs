@@ -1,0 +1,5 @@
+public enum IapEnum {
+	Google,
+	None,
+	Test
+}

@@ -1,0 +1,5 @@
+public class TimeDelayInfo
+{
+    public System.Action action;
+    public float duration;
+}

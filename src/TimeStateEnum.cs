@@ -1,0 +1,7 @@
+public enum TimeStateEnum {
+	None,
+	GoOn,
+	GoBack,
+	Pause,
+	End
+}
