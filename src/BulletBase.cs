@@ -34,8 +34,9 @@ public class BulletBase : EntityBase
         }
         else if(other.CompareTag("Player"))
         {
-            GameEvent.EventBase<NotifyUserCrashEnemy>.defaultInstance.Trigger();
+            // Paused first, so a crash that ends the run leaves it ended.
             Singleton<GameData>.instance.GamePause();
+            GameEvent.EventBase<NotifyUserCrashEnemy>.defaultInstance.Trigger();
         }
         else if(other.CompareTag("BulletProof"))
         {
