@@ -264,9 +264,10 @@ public class GameData : Singleton<GameData>
         notify.Win = win;
         notify.Score = time;
         notify.LevelId = levelId;
-        if(normal && win && NextLevelConfigForID(levelId).LevelId > CurrentLevel)
+        LevelConfigData next = NextLevelConfigForID(levelId);
+        if(normal && win && next.LevelId > CurrentLevel)
         {
-            CurrentLevel = NextLevelConfigForID(levelId).LevelId;
+            CurrentLevel = next.LevelId;
             PlayerPrefs.SetInt(CURRENT_LEVEL_KEY, CurrentLevel);
         }
         LevelEnemyCreaterConfigDataEnum type = System.Array.Find(LevelConfig.Data, d => d.LevelId == levelId).LevelEnemyCreaterConfigDataType;

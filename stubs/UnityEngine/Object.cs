@@ -114,13 +114,6 @@ namespace UnityEngine
                 PlayerLoop.doomed.Add(obj);
         }
 
-        /// <summary>
-        /// No scene is ever unloaded here, so there is nothing to keep.
-        /// </summary>
-        public static void DontDestroyOnLoad(Object target)
-        {
-        }
-
         public static T FindObjectOfType<T>() where T : Object
         {
             return (T)FindObjectOfType(typeof(T));

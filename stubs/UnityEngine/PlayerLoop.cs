@@ -273,20 +273,18 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// The host holds and releases keys; down and up events last until the end of the next frame.
+    /// The host holds and releases keys; up events last until the end of the next frame.
     /// </summary>
     public static class Input
     {
-        static readonly HashSet<KeyCode> held = new HashSet<KeyCode>(), down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
+        static readonly HashSet<KeyCode> held = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
 
         public static bool GetKey(KeyCode key) { return held.Contains(key); }
-        public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
         public static bool GetKeyUp(KeyCode key) { return up.Contains(key); }
 
         public static void Press(KeyCode key)
         {
-            if (held.Add(key))
-                down.Add(key);
+            held.Add(key);
         }
 
         public static void Release(KeyCode key)
@@ -297,7 +295,6 @@ namespace UnityEngine
 
         internal static void EndFrame()
         {
-            down.Clear();
             up.Clear();
         }
 
