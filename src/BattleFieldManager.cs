@@ -18,13 +18,13 @@ public class BattleFieldManager : SingletonBehaviour<BattleFieldManager>
     private bool timeOutRaised;
 
     /// <summary>
-    /// Battle seconds.
+    /// Battle seconds: ticks over steps per second, so n ticks give the float nearest n × 0.02.
     /// </summary>
     public float CurrentTime
     {
         get
         {
-            return currentTick * Time.fixedDeltaTime;
+            return currentTick / (1 / Time.fixedDeltaTime);
         }
     }
 
@@ -96,7 +96,8 @@ public class BattleFieldManager : SingletonBehaviour<BattleFieldManager>
                 // Ticks older than the rewind window are dropped from the histories.
                 int window = (int)(gameData.MaxTimeBack / Time.fixedDeltaTime);
                 Tick(entity => entity.OnTimeGoOn(currentTick, currentTick - window));
-                gameData.SetCurrentTimeBackChange(gameData.RecoverSpeed);
+                // RecoverSpeed is seconds of reserve per second of play.
+                gameData.SetCurrentTimeBackChange(gameData.RecoverSpeed * Time.fixedDeltaTime);
                 NotifyCurrentTime notify = GameEvent.EventBase<NotifyCurrentTime>.defaultInstance;
                 notify.CurrentTime = CurrentTime;
                 notify.Trigger();

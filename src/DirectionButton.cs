@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 
 /// <summary>
-/// An on-screen direction button: pointer down and up set IsDown and call change.
+/// An on-screen direction button: pointer down and up set IsDown and call change; hidden, it lets go.
 /// </summary>
 public class DirectionButton : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
 {
@@ -22,5 +22,10 @@ public class DirectionButton : MonoBehaviour, IPointerDownHandler, IPointerUpHan
         IsDown = false;
         if(change != null)
             change();
+    }
+
+    void OnDisable()
+    {
+        OnPointerUp(null);
     }
 }

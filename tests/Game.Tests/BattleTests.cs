@@ -93,7 +93,7 @@ public class BattleTests : SceneTest
 
         Run("up left", "up right", "wait 10");
         Assert.Equal(TimeStateEnum.GoOn, Data.TimeState);
-        Assert.Equal(5.7f, Reserve, 3);
+        Assert.Equal(5.406f, Reserve, 3);
     }
 
     [Fact]
@@ -140,8 +140,7 @@ public class BattleTests : SceneTest
     {
         Launch();
         Play(1);
-        Run("wait 20");
-        Lose();
+        LoseByPlay();
         Assert.Equal(TimeStateEnum.End, Data.TimeState);
         Assert.True(On("SettleNormal"));
         Assert.False(On("SettleEndless"));
@@ -172,7 +171,7 @@ public class BattleTests : SceneTest
         float reserve = Reserve;
         Drop("Bullet/Gift_AddPower");
         Run("wait 1");
-        Assert.Equal(reserve + 0.025f + 2.5f, Reserve, 3);
+        Assert.Equal(reserve + 0.0005f + 2.5f, Reserve, 3);
         Drop("Bullet/Gift_AddPower");
         Run("wait 1");
         Assert.Equal(6f, Reserve);
@@ -236,7 +235,8 @@ public class BattleTests : SceneTest
     {
         Launch();
         Play(1);
-        Park();
+        // Held through the win: the button lets go when game over hides it.
+        Run("down right", "wait 75");
         for (int i = 0; i < 1000 && Data.TimeState != TimeStateEnum.End; i++)
             Run("wait 1");
         Assert.InRange(Now, 20f, 20.03f);
@@ -251,10 +251,13 @@ public class BattleTests : SceneTest
         Assert.Equal("LEVEL 02", Text("LevelName"));
         Run("click Start", "click PowerUpClose");
         Assert.Equal(2, Win.LevelConfigData.LevelId);
+        Run("down left", "wait 10", "up left");
+        Assert.Equal(TimeStateEnum.GoOn, Data.TimeState);
+        Assert.Equal(5f - 11 * Data.PlayerSpeed, Player.position.x, 4);
     }
 
     [Fact]
-    public void UseTimeBackWithEnoughTime_WinsOnceMoreThanTheConditionIsRewound()
+    public void UseTimeBackWithEnoughTime_WinsOnceMoreThanTheConditionIsRewound_TheHighScoreShowsItsTime()
     {
         Launch(2);
         Play(2);
@@ -265,6 +268,9 @@ public class BattleTests : SceneTest
         Assert.Equal(TimeStateEnum.End, Data.TimeState);
         Assert.True(On("Win"));
         Assert.InRange(Field.TimeBackTime, 5f, 5.05f);
+        Run("click Home", "wait 20", "click LevelItem 2", "wait 20");
+        // 27 ticks are 0.54 s, in the level info as saved.
+        Assert.Equal("0.54", Text("HighScore"));
     }
 
     [Fact]
@@ -309,10 +315,10 @@ public class BattleTests : SceneTest
         Run("click Endless", "click PowerUpClose");
         Assert.Equal(WinTypeEnum.Endless, Win.LevelConfigData.WinCondition);
         Assert.False(Win.IsNormal);
-        Run("wait 100");
-        Lose();
+        LoseByPlay();
         float best = Data.BestScore;
-        Assert.InRange(best, 2f, 2.2f);
+        Assert.Equal(Now, best);
+        Assert.Equal(best, PlayerPrefs.GetFloat("BEST_SCORE_KEY"));
         Assert.True(On("SettleEndless"));
         Assert.False(On("SettleNormal"));
         Assert.Equal(best.ToString("0.00"), Text("BestScore"));

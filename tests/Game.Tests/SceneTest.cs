@@ -112,6 +112,19 @@ public abstract class SceneTest : IDisposable
     protected static void Rewind(int frames) => Run("down left", "down right", "wait " + frames, "up left", "up right");
 
     /// <summary>
+    /// A crash with the reserve spent by play: six seconds parked off the spawn columns, a rewind
+    /// until the reserve ends it, then a bullet.
+    /// </summary>
+    protected static void LoseByPlay()
+    {
+        Park();
+        Run("wait 300");
+        Rewind(300);
+        Drop();
+        Run("wait 3");
+    }
+
+    /// <summary>
     /// A crash with the reserve spent: the run is lost.
     /// </summary>
     protected static void Lose()
