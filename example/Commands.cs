@@ -1,5 +1,5 @@
 using System;
-using System.Collections;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Reflection;
@@ -162,12 +162,14 @@ public static class Commands
                 buttons.Append(" " + go.name.Replace("(Clone)", "") + (button == null || button.interactable ? "" : "(locked)"));
         }
         Say(buttons.ToString());
-        var entities = (ICollection)typeof(BattleFieldManager).GetField("entities", BindingFlags.Instance | BindingFlags.NonPublic)
+        var entities = (List<EntityBase>)typeof(BattleFieldManager).GetField("entities", BindingFlags.Instance | BindingFlags.NonPublic)
             .GetValue(GameScene.Get<BattleFieldManager>());
         var data = Singleton<GameData>.instance;
         Say(string.Format(CultureInfo.InvariantCulture, "state {0} time {1:F2} reserve {2:F2} coins {3} player x {4:F2} entities {5}",
             data.TimeState, GameScene.Get<BattleFieldManager>().CurrentTime, NotifyCurrentTimeBack.defaultInstance.CurrentTimeBack,
             data.PlayerMoney, GameScene.Get<Player>().transform.position.x, entities.Count));
+        Say("field: " + string.Join(", ", entities.Select(e => string.Format(CultureInfo.InvariantCulture, "{0} ({1:F2}, {2:F2})",
+            e.name.Replace("(Clone)", ""), e.transform.position.x, e.transform.position.y))));
     }
 
     static void Where(string name)

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
@@ -45,6 +46,7 @@ public class LevelUI : MonoBehaviour
     [SerializeField] private Text m_WinCondition;
     [SerializeField] private Image m_mask;
     private LevelConfigData m_LevelData;
+    private List<LevelItem> m_Items = new List<LevelItem>();
 
     [SerializeField] private float m_openAnimationDuration = 0.4f;
     [SerializeField] private float m_closeAnimationDuration = 0.2f;
@@ -105,6 +107,7 @@ public class LevelUI : MonoBehaviour
             levelItem.transform.SetParent(this.m_Root.transform);
             levelItem.transform.localScale = Vector3.one;
             levelItem.gameObject.SetActive(true);
+            this.m_Items.Add(levelItem);
         }
         // The level list starts hidden until NotifyOpenLevelUI arrives.
         this.CloseLevelUI();
@@ -132,6 +135,12 @@ public class LevelUI : MonoBehaviour
     public void OpenLevelUI()
     {
         this.UIState(true);
+        // A level won since the list was made is unlocked now.
+        LevelConfigDataJson levelYaml = Singleton<GameData>.instance.LevelConfig;
+        for (int i = 0; i < this.m_Items.Count; i++)
+        {
+            this.m_Items[i].Init(i+1 , levelYaml.Data[i] , (levelYaml.Data[i].LevelId > Singleton<GameData>.instance.CurrentLevel));
+        }
         Color c = this.m_mask.color;
         c.a = 0.0f;
         this.m_mask.color = c;

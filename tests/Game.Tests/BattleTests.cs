@@ -211,7 +211,7 @@ public class BattleTests : SceneTest
     }
 
     [Fact]
-    public void KillEnemyByItem_ShieldKillsCountUntilTheLevelIsWon_AndTheNextUnlocks()
+    public void KillEnemyByItem_ShieldKillsCountUntilTheLevelIsWon_AndTheNextUnlocksInTheList()
     {
         Launch(4);
         Play(4);
@@ -228,6 +228,8 @@ public class BattleTests : SceneTest
         Assert.True(On("Win") && On("NextLevel"));
         Assert.Equal(5, Data.CurrentLevel);
         Assert.Equal(5, PlayerPrefs.GetInt("CURRENT_LEVEL_KEY"));
+        Run("click Home", "wait 20", "click LevelItem 5", "wait 20");
+        Assert.Equal("LEVEL 05", Text("LevelName"));
     }
 
     [Fact]

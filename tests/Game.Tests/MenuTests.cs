@@ -166,10 +166,10 @@ public class MenuTests : SceneTest
     {
         Launch();
         RewardBasedVideoAd.RewardAmount = 250;
-        Run("click WatchVideo", "click Watch");
+        Run("click Store", "click StoreWatchAd", "click Watch");
         Assert.False(On("WatchVideoUI"));
         // The first video uses up its network, so the second comes from the other (Unity Ads pays 500).
-        Run("click WatchVideo", "click Watch");
+        Run("click StoreWatchAd", "click Watch");
         Assert.Equal(800 + 250 + 500, Data.PlayerMoney);
     }
 
