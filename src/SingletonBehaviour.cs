@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// The instance is the scene's object; where the scene has none, one is found or made on first use.
+/// The instance is the scene's object, set in its Awake.
 /// </summary>
 public class SingletonBehaviour<T> : MonoBehaviour where T : MonoBehaviour
 {
@@ -11,14 +11,6 @@ public class SingletonBehaviour<T> : MonoBehaviour where T : MonoBehaviour
     {
         get
         {
-            if(_instance == null)
-            {
-                _instance = FindObjectOfType<T>();
-            }
-            if(_instance == null)
-            {
-                _instance = new GameObject(typeof(T).Name).AddComponent<T>();
-            }
             return _instance;
         }
     }

@@ -7,7 +7,7 @@ using UnityEngine;
 
 namespace DG.Tweening
 {
-    public enum LogBehaviour { Default, Verbose, ErrorsOnly }
+    public enum LogBehaviour { ErrorsOnly }
 
     public enum LoopType { Restart, Yoyo }
 
@@ -33,12 +33,6 @@ namespace DG.Tweening
             Sequence s = new Sequence();
             Add(s);
             return s;
-        }
-
-        // Kills every tween (for a host or test between runs).
-        public static void Clear(bool destroy = false)
-        {
-            tweens.Clear();
         }
 
         internal static TweenerCore<T, T, TO> Make<T, TO>(UnityEngine.Object target, DOGetter<T> getter, DOSetter<T> setter, T endValue, float duration, Func<T, T, float, T> lerp, Func<T, T, T> add) where TO : struct

@@ -24,11 +24,6 @@ namespace UnityEngine
             return Answer<T>(methodName, args);
         }
 
-        public void CallStatic(string methodName, params object[] args)
-        {
-            Answer<object>(methodName, args);
-        }
-
         public T CallStatic<T>(string methodName, params object[] args)
         {
             return Answer<T>(methodName, args);

@@ -11,14 +11,7 @@ namespace UnityEngine
     [Flags]
     public enum HideFlags
     {
-        None = 0,
         HideInHierarchy = 1,
-        HideInInspector = 2,
-        DontSaveInEditor = 4,
-        NotEditable = 8,
-        DontSaveInBuild = 16,
-        DontUnloadUnusedAsset = 32,
-        DontSave = 52,
         HideAndDontSave = 61
     }
 
@@ -65,11 +58,6 @@ namespace UnityEngine
             return !(o is null) && !o.destroyed;
         }
 
-        public static implicit operator bool(Object o)
-        {
-            return Alive(o);
-        }
-
         public static bool operator ==(Object x, Object y)
         {
             return Alive(x) ? ReferenceEquals(x, y) : !Alive(y);
@@ -97,83 +85,40 @@ namespace UnityEngine
 
         public static T Instantiate<T>(T original) where T : Object
         {
-            return (T)Clone(original, null);
-        }
-
-        public static T Instantiate<T>(T original, Transform parent) where T : Object
-        {
-            return (T)Clone(original, parent);
+            return (T)Clone(original);
         }
 
         /// <summary>
-        /// The object goes at the end of the current frame.
+        /// For PlayerLoop.Reset: the object and all below it are disabled, sent OnDestroy and
+        /// taken out of the scene.
         /// </summary>
-        public static void Destroy(Object obj)
+        internal static void DestroyNow(GameObject go)
         {
-            if (Alive(obj) && !obj.dying)
-                PlayerLoop.doomed.Add(obj);
-        }
-
-        public static T FindObjectOfType<T>() where T : Object
-        {
-            return (T)FindObjectOfType(typeof(T));
-        }
-
-        public static Object FindObjectOfType(Type type)
-        {
-            foreach (var go in GameObject.scene)
-                if (go.activeInHierarchy)
-                    foreach (var c in go.components)
-                        if (type.IsInstanceOfType(c) && !c.dying)
-                            return c;
-            return null;
-        }
-
-        internal static void DestroyNow(Object obj)
-        {
-            if (!Alive(obj) || obj.dying)
+            if (!Alive(go) || go.dying)
                 return;
-            obj.dying = true;
-            if (obj is GameObject go)
-            {
-                var tree = go.Tree();
-                foreach (var g in tree)
-                    g.dying = true;
-                go.SyncTree();
-                foreach (var g in tree)
-                    foreach (var c in g.components.ToArray())
-                        if (c is MonoBehaviour mb && mb.awoken)
-                            Messages.Send(mb, "OnDestroy");
-                go.transform.Detach();
-                foreach (var g in tree)
-                {
-                    g.destroyed = true;
-                    GameObject.scene.Remove(g);
-                    foreach (var c in g.components)
-                        c.dying = c.destroyed = true;
-                }
-            }
-            else if (obj is Component comp)
-            {
-                if (comp is MonoBehaviour mb)
-                {
-                    mb.Sync();
-                    PlayerLoop.StopCoroutines(r => ReferenceEquals(r.owner, mb));
-                    if (mb.awoken)
+            var tree = go.Tree();
+            foreach (var g in tree)
+                g.dying = true;
+            go.SyncTree();
+            foreach (var g in tree)
+                foreach (var c in g.components.ToArray())
+                    if (c is MonoBehaviour mb && mb.awoken)
                         Messages.Send(mb, "OnDestroy");
-                }
-                comp.gameObject.components.Remove(comp);
-                comp.destroyed = true;
+            go.transform.Detach();
+            foreach (var g in tree)
+            {
+                g.destroyed = true;
+                GameObject.scene.Remove(g);
+                foreach (var c in g.components)
+                    c.dying = c.destroyed = true;
             }
-            else
-                obj.destroyed = true;
         }
 
         /// <summary>
         /// Copies the object tree and every component's instance fields; references into the copied
         /// tree (also inside arrays, List&lt;&gt; and UnityEvent listeners) point at the copies.
         /// </summary>
-        static Object Clone(Object original, Transform parent)
+        static Object Clone(Object original)
         {
             if (!(original is GameObject) && !(original is Component))
             {
@@ -188,13 +133,7 @@ namespace UnityEngine
                 if (pair.Key is Component from)
                     CopyFields(from, (Component)pair.Value, map);
             root.name = src.name + "(Clone)";
-            if (parent is null)
-                root.transform.localPosition = src.transform.position;
-            else
-            {
-                root.transform.parentT = parent;
-                parent.children.Add(root.transform);
-            }
+            root.transform.localPosition = src.transform.position;
             root.SyncTree();
             return (Object)map[original];
         }
@@ -224,8 +163,6 @@ namespace UnityEngine
         static void CopyFields(Component from, Component to, Dictionary<object, object> map)
         {
             to.hideFlags = from.hideFlags;
-            if (from is Behaviour b)
-                ((Behaviour)to).enabledField = b.enabledField;
             for (var t = from.GetType(); t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
                 foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                     if (t != typeof(Transform) || (f.Name != "parentT" && f.Name != "children"))
@@ -287,12 +224,6 @@ namespace UnityEngine
             transform = new Transform { gameObject = this };
             components.Add(transform);
             SyncSelf();
-        }
-
-        public GameObject(string name, params Type[] components) : this(name)
-        {
-            foreach (var t in components)
-                AddComponent(t);
         }
 
         internal GameObject(string name, bool bare)
@@ -430,12 +361,6 @@ namespace UnityEngine
             get { return gameObject.transform; }
         }
 
-        public string tag
-        {
-            get { return gameObject.tag; }
-            set { gameObject.tag = value; }
-        }
-
         public bool CompareTag(string tag)
         {
             return gameObject.CompareTag(tag);
@@ -446,11 +371,6 @@ namespace UnityEngine
             return gameObject.GetComponent<T>();
         }
 
-        public Component GetComponent(Type type)
-        {
-            return gameObject.GetComponent(type);
-        }
-
         public T[] GetComponentsInChildren<T>(bool includeInactive = false)
         {
             return gameObject.GetComponentsInChildren<T>(includeInactive);
@@ -459,23 +379,6 @@ namespace UnityEngine
 
     public class Behaviour : Component
     {
-        internal bool enabledField = true;
-
-        public bool enabled
-        {
-            get { return enabledField; }
-            set
-            {
-                enabledField = value;
-                if (this is MonoBehaviour mb)
-                    mb.Sync();
-            }
-        }
-
-        public bool isActiveAndEnabled
-        {
-            get { return enabledField && gameObject.activeInHierarchy; }
-        }
     }
 
     /// <summary>
@@ -489,7 +392,7 @@ namespace UnityEngine
         {
             if (!gameObject.activeInHierarchy)
             {
-                Debug.LogError("Coroutine couldn't be started because the game object '" + name + "' is inactive!");
+                Debug.LogError("StartCoroutine on '" + name + "': the object is inactive, so no coroutine runs.");
                 return null;
             }
             var c = new Coroutine(this, routine);
@@ -513,7 +416,7 @@ namespace UnityEngine
                 awoken = true;
                 Messages.Send(this, "Awake");
             }
-            bool want = awoken && enabledField && !dying && go.activeInHierarchy;
+            bool want = awoken && !dying && go.activeInHierarchy;
             if (want && !live)
             {
                 live = true;
@@ -573,12 +476,6 @@ namespace UnityEngine
         public Vector3 localPosition;
         public Vector3 localScale = Vector3.one;
         public Vector3 eulerAngles;
-
-        public Transform parent
-        {
-            get { return parentT; }
-            set { SetParent(value); }
-        }
 
         public int childCount
         {

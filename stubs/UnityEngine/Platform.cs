@@ -11,28 +11,17 @@ namespace UnityEngine
 {
     public enum RuntimePlatform
     {
-        OSXEditor = 0,
-        OSXPlayer = 1,
         WindowsPlayer = 2,
-        WindowsEditor = 7,
         IPhonePlayer = 8,
         Android = 11,
-        LinuxPlayer = 13,
-        LinuxEditor = 16
+        LinuxPlayer = 13
     }
 
     public enum SystemLanguage
     {
         Chinese = 6,
         English = 10,
-        French = 14,
-        German = 15,
-        Japanese = 22,
-        Korean = 23,
-        Spanish = 34,
-        ChineseSimplified = 40,
-        ChineseTraditional = 41,
-        Unknown = 42
+        ChineseSimplified = 40
     }
 
     /// <summary>
@@ -173,24 +162,13 @@ namespace UnityEngine
     public class Material : Object
     {
         public Color color = Color.white;
-
-        public Material()
-        {
-        }
-
-        public Material(Material source)
-        {
-            color = source.color;
-            name = source.name;
-        }
     }
 
     /// <summary>
-    /// material is this renderer's own copy of sharedMaterial, made on first use, as in Unity.
+    /// material is this renderer's own, made on first use; a copy made by Instantiate makes its own.
     /// </summary>
     public class Renderer : Component
     {
-        public Material sharedMaterial;
         Material own;
         int ownerId;
 
@@ -200,15 +178,10 @@ namespace UnityEngine
             {
                 if (ownerId != id)
                 {
-                    own = sharedMaterial is null ? new Material() : new Material(sharedMaterial);
+                    own = new Material();
                     ownerId = id;
                 }
                 return own;
-            }
-            set
-            {
-                sharedMaterial = own = value;
-                ownerId = id;
             }
         }
     }
@@ -267,16 +240,7 @@ namespace UnityEngine
 
 namespace UnityEngine.SceneManagement
 {
-    public struct Scene
-    {
-        public string name { get; internal set; }
-    }
-
     public static class SceneManager
     {
-        public static Scene GetActiveScene()
-        {
-            return new Scene { name = "Game" };
-        }
     }
 }

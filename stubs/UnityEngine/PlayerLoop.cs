@@ -13,13 +13,12 @@ namespace UnityEngine
     {
         public static float FrameSeconds = 0.02f;
         internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
-        internal static readonly List<Object> doomed = new List<Object>();
         static float fixedLeft;
         static Dictionary<(Collider, Collider), (int, int)> touching = new Dictionary<(Collider, Collider), (int, int)>();
 
         /// <summary>
         /// Start, the due fixed steps (FixedUpdate then the trigger pass), Start and Update,
-        /// coroutines, OnGUI, pending Destroys; then the frame's key and click events are cleared.
+        /// coroutines, OnGUI; then the frame's key and click events are cleared.
         /// </summary>
         public static void RunFrame()
         {
@@ -49,12 +48,6 @@ namespace UnityEngine
                     c.Step();
             coroutines.RemoveAll(c => c.done);
             Each(mb => Messages.Send(mb, "OnGUI"));
-            while (doomed.Count > 0)
-            {
-                var o = doomed[0];
-                doomed.RemoveAt(0);
-                Object.DestroyNow(o);
-            }
             Input.EndFrame();
             GUILayout.clicks.Clear();
         }
@@ -69,7 +62,6 @@ namespace UnityEngine
                 if (go.transform.parentT is null)
                     Object.DestroyNow(go);
             GameObject.scene.Clear();
-            doomed.Clear();
             coroutines.Clear();
             touching.Clear();
             Resources.prefabs.Clear();
@@ -118,7 +110,7 @@ namespace UnityEngine
             foreach (var go in GameObject.scene)
                 if (go.activeInHierarchy)
                     foreach (var c in go.components)
-                        if (c is Collider col && col.enabled)
+                        if (c is Collider col)
                             cols.Add(col);
             var now = new Dictionary<(Collider, Collider), (int, int)>();
             for (int i = 0; i < cols.Count; i++)
@@ -152,7 +144,7 @@ namespace UnityEngine
         static bool Overlap(Collider a, Collider b)
         {
             Vector3 d = a.transform.position - b.transform.position;
-            Vector3 h = (Abs(Vector3.Scale(a.transform.lossyScale, a.size)) + Abs(Vector3.Scale(b.transform.lossyScale, b.size))) * 0.5f;
+            Vector3 h = (Abs(a.transform.lossyScale) + Abs(b.transform.lossyScale)) * 0.5f;
             return Math.Abs(d.x) <= h.x && Math.Abs(d.y) <= h.y && Math.Abs(d.z) <= h.z;
         }
 
@@ -163,14 +155,10 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// A box at transform.position, lossyScale * size big. Every pair is checked; isTrigger is
-    /// not looked at.
+    /// A box at transform.position, lossyScale big. Every pair is checked.
     /// </summary>
     public class Collider : Component
     {
-        public bool enabled = true;
-        public bool isTrigger;
-        public Vector3 size = Vector3.one;
     }
 
     public static class Time
@@ -258,18 +246,9 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None = 0,
-        Backspace = 8,
-        Tab = 9,
-        Return = 13,
         Escape = 27,
-        Space = 32,
-        Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-        A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-        UpArrow = 273,
-        DownArrow = 274,
-        RightArrow = 275,
-        LeftArrow = 276
+        A = 97,
+        D = 100
     }
 
     /// <summary>

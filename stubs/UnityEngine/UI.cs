@@ -9,15 +9,7 @@ namespace UnityEngine
 {
     public enum TextAnchor
     {
-        UpperLeft,
-        UpperCenter,
-        UpperRight,
-        MiddleLeft,
-        MiddleCenter,
-        MiddleRight,
-        LowerLeft,
-        LowerCenter,
-        LowerRight
+        UpperLeft
     }
 }
 
@@ -96,7 +88,7 @@ namespace UnityEngine.UI
     /// </summary>
     public class GridLayoutGroup : MonoBehaviour
     {
-        public enum Corner { UpperLeft, UpperRight, LowerLeft, LowerRight }
+        public enum Corner { UpperLeft }
         public enum Axis { Horizontal, Vertical }
         public enum Constraint { Flexible, FixedColumnCount, FixedRowCount }
 

@@ -10,8 +10,6 @@ namespace UnityEngine.Purchasing.Security
     public interface IPurchaseReceipt
     {
         string productID { get; }
-        string transactionID { get; }
-        DateTime purchaseDate { get; }
     }
 
     public class IAPSecurityException : Exception
@@ -41,8 +39,6 @@ namespace UnityEngine.Purchasing.Security
     public class GooglePlayReceipt : IPurchaseReceipt
     {
         public string productID { get; internal set; }
-        public string transactionID { get; internal set; }
-        public DateTime purchaseDate { get; internal set; }
     }
 
     public class CrossPlatformValidator
@@ -76,8 +72,6 @@ namespace UnityEngine.Purchasing.Security
                 {
                     bundleId = doc.RootElement.GetProperty("packageName").GetString();
                     receipt.productID = doc.RootElement.GetProperty("productId").GetString();
-                    receipt.transactionID = doc.RootElement.GetProperty("orderId").GetString();
-                    receipt.purchaseDate = DateTimeOffset.FromUnixTimeMilliseconds(doc.RootElement.GetProperty("purchaseTime").GetInt64()).UtcDateTime;
                 }
             }
             catch (Exception e) when (!(e is IAPSecurityException))

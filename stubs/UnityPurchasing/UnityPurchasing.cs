@@ -103,7 +103,6 @@ namespace UnityEngine.Purchasing
     {
         readonly IStoreListener listener;
         internal readonly List<Product> products;
-        int transactions;
 
         public TestStore(IStoreListener listener, List<Product> products)
         {
@@ -124,8 +123,6 @@ namespace UnityEngine.Purchasing
             {
                 { "packageName", Application.identifier },
                 { "productId", productId },
-                { "orderId", "TEST." + (++this.transactions) },
-                { "purchaseTime", DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() },
             });
             product.receipt = JsonSerializer.Serialize(new Dictionary<string, string>
             {
