@@ -191,7 +191,8 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// State only: nothing is heard and time does not run.
+    /// State only: nothing is heard and time does not run. Each Play, Pause, UnPause and Stop
+    /// prints a line.
     /// </summary>
     public class AudioSource : Behaviour
     {
@@ -208,12 +209,14 @@ namespace UnityEngine
 
         public void Play()
         {
+            Print("Play");
             playing = true;
             paused = false;
         }
 
         public void Pause()
         {
+            Print("Pause");
             if (playing)
             {
                 playing = false;
@@ -223,6 +226,7 @@ namespace UnityEngine
 
         public void UnPause()
         {
+            Print("UnPause");
             if (paused)
             {
                 playing = true;
@@ -232,8 +236,17 @@ namespace UnityEngine
 
         public void Stop()
         {
+            Print("Stop");
             playing = paused = false;
             time = 0;
+        }
+
+        /// <summary>
+        /// Prints "audio: Clip Call pitch P".
+        /// </summary>
+        void Print(string call)
+        {
+            Console.Out.WriteLine("audio: " + (clip == null ? "no clip" : clip.name) + " " + call + " pitch " + pitch.ToString(CultureInfo.InvariantCulture));
         }
     }
 }
