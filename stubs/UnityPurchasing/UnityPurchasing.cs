@@ -103,6 +103,8 @@ namespace UnityEngine.Purchasing
     {
         readonly IStoreListener listener;
         internal readonly List<Product> products;
+        // The app the store was set up for: its receipts carry this package name.
+        readonly string packageName = Application.identifier;
 
         public TestStore(IStoreListener listener, List<Product> products)
         {
@@ -121,7 +123,7 @@ namespace UnityEngine.Purchasing
             }
             string payload = JsonSerializer.Serialize(new Dictionary<string, object>
             {
-                { "packageName", Application.identifier },
+                { "packageName", this.packageName },
                 { "productId", productId },
             });
             product.receipt = JsonSerializer.Serialize(new Dictionary<string, string>

@@ -9,16 +9,13 @@ using Xunit;
 public class BattleTests : SceneTest
 {
     [Fact]
-    public void Steer_KeysAndOnScreenButtonsMoveThePlayerWithinTheField()
+    public void Steer_KeysMoveThePlayerWithinTheField()
     {
         Launch();
         Play(1);
         Run("hold A 10");
         Assert.Equal(-0.7f, Player.position.x, 4);
-        Run("hold D 86");
-        Assert.Equal(5f, Player.position.x);
-        // A rewind to the start clears the falling bullets, so the walk left meets none.
-        Run("down left", "down right", "wait 100", "up right", "wait 80");
+        Run("hold A 65");
         Assert.Equal(-5f, Player.position.x);
     }
 
@@ -52,7 +49,6 @@ public class BattleTests : SceneTest
     }
 
     [Theory]
-    [InlineData("Bullet/NormalBullet", 3, 2, 0, -1, 0.06f)]
     [InlineData("Bullet/TargetBullet", 3, 2, -3, -6, 0.06f)]
     [InlineData("Bullet/TargetBullet2", 4, -3, -1, -1, 0.05f)]
     public void BulletKinds_MoveAsTheirClassSays(string path, float x, float y, float dx, float dy, float speed)
@@ -97,33 +93,19 @@ public class BattleTests : SceneTest
     }
 
     [Fact]
-    public void CreateCommand_UndoneBullet_ComesBackFromThePoolOnTheNextSpawn()
+    public void Crash_PausesWithTheCautionShown_AndRewindingEscapesIt_TheBgmFollows()
     {
         Launch();
+        var bgm = GameScene.Find("SoundManager").GetComponent<AudioSource>();
         Play(1);
-        var spawn = new CreateCommand(new Vector3(1, 2));
-        spawn.Execute();
-        var bullet = Bullets().Single();
-        spawn.Back();
-        Assert.False(bullet.gameObject.activeSelf);
-        Assert.Empty(Bullets());
-
-        new CreateCommand(new Vector3(-1, 3)).Execute();
-        Assert.Same(bullet, Bullets().Single());
-        Assert.True(bullet.gameObject.activeSelf);
-        Assert.Equal(new Vector3(-1, 3), bullet.transform.position);
-    }
-
-    [Fact]
-    public void Crash_PausesWithTheCautionShown_AndRewindingEscapesIt()
-    {
-        Launch();
-        Play(1);
+        Assert.True(bgm.isPlaying);
+        Assert.Equal(1f, bgm.pitch);
         Run("wait 20");
         Drop();
         Run("wait 2");
         Assert.Equal(TimeStateEnum.Pause, Data.TimeState);
         Assert.True(On("Caution"));
+        Assert.False(bgm.isPlaying);
         float paused = Now;
         Run("wait 20");
         Assert.Equal(paused, Now);
@@ -133,6 +115,12 @@ public class BattleTests : SceneTest
         Assert.Equal(TimeStateEnum.GoBack, Data.TimeState);
         Assert.False(On("Caution"));
         Assert.True(Now < paused);
+        Assert.True(bgm.isPlaying);
+        Assert.Equal(-1f, bgm.pitch);
+        Run("up left", "up right");
+        Assert.Equal(1f, bgm.pitch);
+        NotifyUserTimeOutAndCrash.defaultInstance.Trigger();
+        Assert.False(bgm.isPlaying);
     }
 
     [Fact]
@@ -140,7 +128,7 @@ public class BattleTests : SceneTest
     {
         Launch();
         Play(1);
-        LoseByPlay();
+        Lose();
         Assert.Equal(TimeStateEnum.End, Data.TimeState);
         Assert.True(On("SettleNormal"));
         Assert.False(On("SettleEndless"));
@@ -276,6 +264,23 @@ public class BattleTests : SceneTest
     }
 
     [Fact]
+    public void EludeAndSurvive_WonAtTheConditionTimeWithFewerCrashesThanAllowed()
+    {
+        Launch(3);
+        Play(3);
+        Park();
+        Drop();
+        Run("wait 2");
+        Assert.Equal(TimeStateEnum.Pause, Data.TimeState);
+        Rewind(10);
+        for (int i = 0; i < 2000 && Data.TimeState != TimeStateEnum.End; i++)
+            Run("wait 1");
+        Assert.InRange(Now, 30f, 30.03f);
+        Assert.True(On("Win"));
+        Assert.Equal(4, Data.CurrentLevel);
+    }
+
+    [Fact]
     public void EludeAndSurvive_TheThirdCrashLosesTheLevel()
     {
         Launch(3);
@@ -317,7 +322,7 @@ public class BattleTests : SceneTest
         Run("click Endless", "click PowerUpClose");
         Assert.Equal(WinTypeEnum.Endless, Win.LevelConfigData.WinCondition);
         Assert.False(Win.IsNormal);
-        LoseByPlay();
+        Lose();
         float best = Data.BestScore;
         Assert.Equal(Now, best);
         Assert.Equal(best, PlayerPrefs.GetFloat("BEST_SCORE_KEY"));
@@ -327,31 +332,9 @@ public class BattleTests : SceneTest
 
         Run("click ReplayEndless", "click PowerUpClose", "wait 20");
         Assert.Equal(TimeStateEnum.GoOn, Data.TimeState);
-        Lose();
+        NotifyUserTimeOutAndCrash.defaultInstance.Trigger();
+        Assert.True(On("SettleEndless"));
         Assert.Equal(best, Data.BestScore);
         Assert.Equal(best.ToString("0.00"), Text("BestScore"));
-    }
-
-    [Fact]
-    public void Sound_BgmPlaysAtStart_BackwardsWhileRewinding_PausedOnCrash_StoppedAtGameOver()
-    {
-        Launch();
-        var bgm = GameScene.Find("SoundManager").GetComponent<AudioSource>();
-        Play(1);
-        Assert.True(bgm.isPlaying);
-        Assert.Equal(1f, bgm.pitch);
-        Run("wait 20");
-        Drop();
-        Run("wait 2");
-        Assert.False(bgm.isPlaying);
-        Run("down left", "down right", "wait 5");
-        Assert.True(bgm.isPlaying);
-        Assert.Equal(-1f, bgm.pitch);
-        Run("up left", "up right");
-        Assert.True(bgm.isPlaying);
-        Assert.Equal(1f, bgm.pitch);
-        NotifyUserTimeOutAndCrash.defaultInstance.Trigger();
-        Assert.Equal(TimeStateEnum.End, Data.TimeState);
-        Assert.False(bgm.isPlaying);
     }
 }

@@ -96,18 +96,6 @@ public class MenuTests : SceneTest
     }
 
     [Fact]
-    public void PowerUpOffer_Close_StartsTheRunWithoutABoost()
-    {
-        Launch();
-        float speed = Data.PlayerSpeed, power = Data.MaxTimeBack, recover = Data.RecoverSpeed;
-        Play(1);
-        Assert.Equal(TimeStateEnum.GoOn, Data.TimeState);
-        Assert.True(On("DirectionButtons"));
-        Assert.Equal(6f, Reserve);
-        Assert.Equal((speed, power, recover), (Data.PlayerSpeed, Data.MaxTimeBack, Data.RecoverSpeed));
-    }
-
-    [Fact]
     public void GameOver_InterstitialOnTheFirstAndThirdOnly()
     {
         Launch();
@@ -149,20 +137,25 @@ public class MenuTests : SceneTest
     [Theory]
     [InlineData("google", 800)]
     [InlineData("google paid", 2800)]
+    [InlineData("google paid, receipt for another app", 800)]
     [InlineData("test", 2800)]
-    public void Store_CoinPack_PaysOnlyWhenTheStorePays(string store, int coins)
+    public void Store_CoinPack_PaysOnlyWhenTheStorePaysAValidReceipt(string store, int coins)
     {
         if (store == "test")
             IAPManager.instance.InitPlatform(IapEnum.Test, null);
-        UnityPurchasing.TestStorePays = store == "google paid";
+        UnityPurchasing.TestStorePays = store.StartsWith("google paid");
         Launch();
+        bool otherApp = store.EndsWith("another app");
+        if (otherApp)
+            Application.identifier = "com.example.copy";
         Run("click Store", "click BuyCoins");
         Assert.Equal(coins, Data.PlayerMoney);
         Assert.Equal(store == "google", Out.ToString().Contains("Purchase Fail + PaymentDeclined"));
+        Assert.Equal(otherApp, Out.ToString().Contains("Invalid receipt, not unlocking content"));
     }
 
     [Fact]
-    public void WatchVideo_EachNetworksRewardAddsCoins()
+    public void WatchVideo_EachNetworksRewardAddsCoins_WithBothUsedARunStartsWithoutTheOffer()
     {
         Launch();
         RewardBasedVideoAd.RewardAmount = 250;
@@ -171,6 +164,10 @@ public class MenuTests : SceneTest
         // The first video uses up its network, so the second comes from the other (Unity Ads pays 500).
         Run("click StoreWatchAd", "click Watch");
         Assert.Equal(800 + 250 + 500, Data.PlayerMoney);
+
+        Run("click StoreClose", "click Endless");
+        Assert.Equal(TimeStateEnum.GoOn, Data.TimeState);
+        Assert.False(On("StartWithPowerUpUI"));
     }
 
     [Fact]

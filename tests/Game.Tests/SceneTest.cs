@@ -112,24 +112,16 @@ public abstract class SceneTest : IDisposable
     protected static void Rewind(int frames) => Run("down left", "down right", "wait " + frames, "up left", "up right");
 
     /// <summary>
-    /// A crash with the reserve spent by play: six seconds parked off the spawn columns, a rewind
-    /// until the reserve ends it, then a bullet.
-    /// </summary>
-    protected static void LoseByPlay()
-    {
-        Park();
-        Run("wait 300");
-        Rewind(300);
-        Drop();
-        Run("wait 3");
-    }
-
-    /// <summary>
-    /// A crash with the reserve spent: the run is lost.
+    /// A crash with the reserve spent by play: parked off the spawn columns for eight seconds, then
+    /// rewound until the reserve ends it (right held first, so the player stays parked).
     /// </summary>
     protected static void Lose()
     {
-        Data.SetCurrentTimeBackChange(-100);
+        Park();
+        Run("wait 400", "down right", "down left");
+        while (Data.TimeState == TimeStateEnum.GoBack)
+            PlayerLoop.RunFrame();
+        Run("up left", "up right");
         Drop();
         Run("wait 3");
     }
