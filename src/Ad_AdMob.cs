@@ -246,12 +246,19 @@ public class Ad_AdMob : AdBase
     }
 
     /// <summary>
-    /// Same 0.5 s delayed reload as the rewarded path, reusing the one InterstitialAd built in
-    /// Init.
+    /// Same 0.5 s delayed reload as the rewarded path. An InterstitialAd is one-time-use, so the
+    /// old one is destroyed and a new one, with the handlers of Init, loads the next ad.
     /// </summary>
     private void ReLoadInterstitialAds()
     {
         TimeDelay.Instance.AddAction(0.5f, () => {
+            this.interstitial.Destroy();
+            this.interstitial = new InterstitialAd(InterstitialAdsId);
+            this.interstitial.OnAdLoaded += HandleOnAdLoaded;
+            this.interstitial.OnAdFailedToLoad += HandleOnAdFailedToLoad;
+            this.interstitial.OnAdOpening += HandleOnAdOpened;
+            this.interstitial.OnAdClosed += HandleOnAdClosed;
+            this.interstitial.OnAdLeavingApplication += HandleOnAdLeftApplication;
             AdRequest request = new AdRequest.Builder().Build();
             this.interstitial.LoadAd(request);
         });

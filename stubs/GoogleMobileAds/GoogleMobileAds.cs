@@ -1,5 +1,6 @@
 // Stand-in for the Google Mobile Ads SDK (GoogleMobileAds.Api), an ad service that is not rebuilt:
-// loads succeed at once, a show plays through at once, and each load/show prints a line.
+// loads succeed at once, a show plays through at once, and each load/show prints a line. An
+// InterstitialAd is one-time-use: once shown or destroyed it loads no other ad.
 using System;
 using UnityEngine;
 
@@ -91,7 +92,7 @@ namespace GoogleMobileAds.Api
     public class InterstitialAd
     {
         readonly string adUnitId;
-        bool loaded;
+        bool loaded, used;
 
         public event EventHandler<EventArgs> OnAdLoaded;
         public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
@@ -106,6 +107,11 @@ namespace GoogleMobileAds.Api
 
         public void LoadAd(AdRequest request)
         {
+            if (this.used)
+            {
+                Debug.Log("AdMob: interstitial already used, nothing loaded " + this.adUnitId);
+                return;
+            }
             this.loaded = true;
             Debug.Log("AdMob: interstitial loaded " + this.adUnitId);
             if (this.OnAdLoaded != null)
@@ -122,11 +128,18 @@ namespace GoogleMobileAds.Api
             if (!this.loaded)
                 return;
             this.loaded = false;
+            this.used = true;
             Debug.Log("AdMob: interstitial shown " + this.adUnitId);
             if (this.OnAdOpening != null)
                 this.OnAdOpening(this, EventArgs.Empty);
             if (this.OnAdClosed != null)
                 this.OnAdClosed(this, EventArgs.Empty);
+        }
+
+        public void Destroy()
+        {
+            this.loaded = false;
+            this.used = true;
         }
     }
 }

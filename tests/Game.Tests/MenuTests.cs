@@ -96,7 +96,7 @@ public class MenuTests : SceneTest
     }
 
     [Fact]
-    public void GameOver_InterstitialOnTheFirstAndThirdOnly()
+    public void GameOver_InterstitialOnTheFirstThirdAndFifthOnly()
     {
         Launch();
         int Shown() => Regex.Matches(Out.ToString(), "interstitial shown|show video finished").Count;
@@ -104,13 +104,13 @@ public class MenuTests : SceneTest
         Run("wait 20");
         Lose();
         Assert.Equal(1, Shown());
-        Run("click Replay", "click PowerUpClose", "wait 30");
-        Lose();
-        Assert.Equal(1, Shown());
-        Run("click Replay", "click PowerUpClose", "wait 30");
-        Lose();
-        Assert.Equal(2, Shown());
-        Assert.Equal(3, Data.GameOverTimes);
+        foreach (int shown in new[] { 1, 2, 2, 3 })
+        {
+            Run("click Replay", "click PowerUpClose", "wait 30");
+            Lose();
+            Assert.Equal(shown, Shown());
+        }
+        Assert.Equal(5, Data.GameOverTimes);
     }
 
     [Fact]
