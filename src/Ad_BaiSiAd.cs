@@ -10,9 +10,10 @@ public class Ad_BaiSiAd : AdBase, IAdHelper
     public override void Init(object obj)
     {
         // A hidden GameObject receives the native callbacks and forwards them to this instance, so
-        // it must exist before the SDK is initialised.
+        // it must exist before the SDK is initialised, and is kept across scene loads.
         GameObject go = new GameObject();
         go.name = "Ad_Helper";
+        GameObject.DontDestroyOnLoad(go);
         Ad_Helper adHelper = go.AddComponent<Ad_Helper>();
         adHelper.Init(this);
         // The manager class is looked up under the app's own package id, so it has to ship in that
@@ -52,10 +53,10 @@ public class Ad_BaiSiAd : AdBase, IAdHelper
     /// </summary>
     public override bool ShowInterstitialAds()
     {
-        // The result is reported from the loaded state read after the show call is made.
-        adAppHelper.Call("showFullAd");
+        // Only a loaded ad is shown; the result says whether one was.
         if (InterstitialAdsIsLoaded())
         {
+            adAppHelper.Call("showFullAd");
             Singleton<AnalysisManager>.instance.Analysis("全屏广告", "进入全屏", "广告准备好");
             return true;
         }

@@ -10,6 +10,7 @@ public class Ad_XiaoMiAd : AdBase, IAdHelper
     {
         GameObject go = new GameObject();
         go.name = "Ad_Helper";
+        GameObject.DontDestroyOnLoad(go);
         Ad_Helper adHelper = go.AddComponent<Ad_Helper>();
         adHelper.Init(this);
         // The class name is fixed here rather than built from the app id.

@@ -42,6 +42,7 @@ public class AircraftCarrier2Entity : CreaterBase
         {
             SingletonBehaviour<BattleFieldManager>.instance.RemoveEntity(this);
             GameObjectPool.Instance.Despawn(trans);
+            return;
         }
         if (isBound)
         {

@@ -32,6 +32,7 @@ public class AircraftCarrierEntity : CreaterBase
         {
             SingletonBehaviour<BattleFieldManager>.instance.RemoveEntity(this);
             GameObjectPool.Instance.Despawn(trans);
+            return;
         }
 
         if (isBound)

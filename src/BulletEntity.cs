@@ -16,6 +16,7 @@ public class BulletEntity : BulletBase
         {
             SingletonBehaviour<BattleFieldManager>.instance.RemoveEntity(this);
             GameObjectPool.Instance.Despawn(trans);
+            return;
         }
         if(isBound)
         {

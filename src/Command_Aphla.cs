@@ -6,9 +6,17 @@ public class Command_Aphla : ICommand
     private EntityBase entity;
     private float CurrentAphla;
     private float NextAphla;
+
+    public Command_Aphla(EntityBase entity, float current, float next)
+    {
+        this.entity = entity;
+        CurrentAphla = current;
+        NextAphla = next;
+    }
+
     /// <summary>
-    /// Do applies CurrentAphla and UnDo applies NextAphla, the reverse of CdCommand. Nothing
-    /// happens while the entity is null.
+    /// Do applies CurrentAphla and UnDo applies NextAphla, as Command_Scale does; the constructor's
+    /// order of arguments decides which is which. Nothing happens while the entity is null.
     /// </summary>
     protected override void Do(object obj)
     {

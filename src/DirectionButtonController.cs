@@ -9,17 +9,9 @@ public class DirectionButtonController : MonoBehaviour
     #region Unity API Function
     void Awake()
     {
-        GameEvent.EventBase<NotifyGamePause>.AddEventListener(e=>{
-            this.cautions.SetActive(true);
-        });
-
-        GameEvent.EventBase<NotifyGameTimeBack>.AddEventListener(e=>{
-            this.cautions.SetActive(false);
-        });
-
-        GameEvent.EventBase<NotifyGameGoOn>.AddEventListener(e=>{
-            this.cautions.SetActive(false);
-        });
+        GameEvent.EventBase<NotifyGamePause>.AddEventListener(OnNotifyGamePause);
+        GameEvent.EventBase<NotifyGameTimeBack>.AddEventListener(OnNotifyGameTimeBack);
+        GameEvent.EventBase<NotifyGameGoOn>.AddEventListener(OnNotifyGameGoOn);
         // Both buttons share one handler, so any press or release re-evaluates the combined state
         // of both.
         this.left.change = Change;
@@ -31,12 +23,34 @@ public class DirectionButtonController : MonoBehaviour
     {
         
     }
+
+    void OnDestroy()
+    {
+        GameEvent.EventBase<NotifyGamePause>.RemoveEventListener(OnNotifyGamePause);
+        GameEvent.EventBase<NotifyGameTimeBack>.RemoveEventListener(OnNotifyGameTimeBack);
+        GameEvent.EventBase<NotifyGameGoOn>.RemoveEventListener(OnNotifyGameGoOn);
+    }
     #endregion
 
     #region Public Function
     #endregion
 
     #region Private Function
+    void OnNotifyGamePause(NotifyGamePause e)
+    {
+        this.cautions.SetActive(true);
+    }
+
+    void OnNotifyGameTimeBack(NotifyGameTimeBack e)
+    {
+        this.cautions.SetActive(false);
+    }
+
+    void OnNotifyGameGoOn(NotifyGameGoOn e)
+    {
+        this.cautions.SetActive(false);
+    }
+
     void Change()
     {
         // Acts only on Android and iPhone. On other platforms these buttons do nothing.

@@ -32,6 +32,7 @@ public class OvalBulletEntity : BulletBase
         if(this.time > Singleton<GameData>.instance.MaxTimeBack) {
             SingletonBehaviour<BattleFieldManager>.instance.RemoveEntity(this);
             GameObjectPool.Instance.Despawn(this.trans);
+            return;
         }
         if(isBound) this.time += Time.fixedDeltaTime;
         Command_Move command_Move = new Command_Move(this,this.trans.position,this.trans.position-new Vector3(0.0f,speed));

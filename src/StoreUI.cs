@@ -23,18 +23,9 @@ public class StoreUI : MonoBehaviour
 
     private void Awake()
     {
-        GameEvent.EventBase<NotifyPlayerMoneyChange>.AddEventListener((e) =>
-        {
-            if(currentMoney != null)
-            {
-                currentMoney.text = Localization.instance.GetLable("Coins") + " : " + e.Money.ToString();
-            }
-        });
+        GameEvent.EventBase<NotifyPlayerMoneyChange>.AddEventListener(OnNotifyPlayerMoneyChange);
         IAPManager.instance.HandlePurchaseSuc += OnHandlePurchaseSuc;
-        IAPManager.instance.HandlePurchaseFail += (str, obj) =>
-        {
-            Debug.Log("Purchase Fail + " + str);
-        };
+        IAPManager.instance.HandlePurchaseFail += OnHandlePurchaseFail;
         if(AdManager.Instance.UseAd)
             AdManager.Instance.HandleRewardBasedVideoIsLoaded += Instance_HandleRewardBasedVideoIsLoaded;
         if(PlatformController.instance.IapEnum == PlatformController.IapPlatform.None)
@@ -45,6 +36,27 @@ public class StoreUI : MonoBehaviour
         {
             purchaseButton.SetActive(true);
         }
+    }
+
+    private void OnDestroy()
+    {
+        GameEvent.EventBase<NotifyPlayerMoneyChange>.RemoveEventListener(OnNotifyPlayerMoneyChange);
+        IAPManager.instance.HandlePurchaseSuc -= OnHandlePurchaseSuc;
+        IAPManager.instance.HandlePurchaseFail -= OnHandlePurchaseFail;
+        AdManager.Instance.HandleRewardBasedVideoIsLoaded -= Instance_HandleRewardBasedVideoIsLoaded;
+    }
+
+    private void OnNotifyPlayerMoneyChange(NotifyPlayerMoneyChange e)
+    {
+        if(currentMoney != null)
+        {
+            currentMoney.text = Localization.instance.GetLable("Coins") + " : " + e.Money.ToString();
+        }
+    }
+
+    private void OnHandlePurchaseFail(string str, object obj)
+    {
+        Debug.Log("Purchase Fail + " + str);
     }
 
     private void Instance_HandleRewardBasedVideoIsLoaded()

@@ -29,6 +29,7 @@ public class TargetBullet2Entity : BulletBase
         {
             SingletonBehaviour<BattleFieldManager>.instance.RemoveEntity(this);
             GameObjectPool.Instance.Despawn(trans);
+            return;
         }
         if(isBound)
         {

@@ -25,6 +25,7 @@ public class TargetBulletEntity : BulletBase
         {
             SingletonBehaviour<BattleFieldManager>.instance.RemoveEntity(this);
             GameObjectPool.Instance.Despawn(trans);
+            return;
         }
         if(isBound)
         {

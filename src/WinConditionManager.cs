@@ -38,6 +38,16 @@ public class WinConditionManager : MonoBehaviour
         entityStateMachine.Update();
     }
 
+    void OnDestroy()
+    {
+        GameEvent.EventBase<NotifyStartLevel>.RemoveEventListener(OnNotifyStartLevel);
+        GameEvent.EventBase<NotifyGameStart>.RemoveEventListener(OnNotifyGameStart);
+        GameEvent.EventBase<NotifyGameOver>.RemoveEventListener(OnNotifyGameOver);
+        // Leaving the running win state removes its listeners too.
+        if (entityStateMachine != null)
+            entityStateMachine.ChangeLogicImmediately(emptyConditionState);
+    }
+
     /// <summary>
     /// The state is only built here; it is entered later on game start. A WinCondition value not
     /// listed leaves the previous pending state.

@@ -89,6 +89,14 @@ namespace UnityEngine
         }
 
         /// <summary>
+        /// Keeps the object across scene loads; the stand-in loads no other scene, so every object
+        /// already stays.
+        /// </summary>
+        public static void DontDestroyOnLoad(Object target)
+        {
+        }
+
+        /// <summary>
         /// For PlayerLoop.Reset: the object and all below it are disabled, sent OnDestroy and
         /// taken out of the scene.
         /// </summary>

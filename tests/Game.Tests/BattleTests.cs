@@ -316,6 +316,25 @@ public class BattleTests : SceneTest
     }
 
     [Fact]
+    public void SceneUnloaded_TheWinManagerAndTheCautionHearNoMoreEvents()
+    {
+        Launch();
+        Play(1);
+        GameObject caution = GameScene.Find("Caution");
+        PlayerLoop.Reset();
+
+        NotifyStartLevel start = NotifyStartLevel.Build();
+        start.Normal = true;
+        start.LevelData = Data.LevelConfig.Data[0];
+        start.Trigger();
+        NotifyGameStart.defaultInstance.Trigger();
+        NotifyUserTimeOutAndCrash.defaultInstance.Trigger();
+        NotifyGamePause.defaultInstance.Trigger();
+        Assert.Equal(0, Data.GameOverTimes);
+        Assert.False(caution.activeSelf);
+    }
+
+    [Fact]
     public void Endless_RunsARandomLevelAsEndless_KeepsOnlyAHigherBestScore()
     {
         Launch();
