@@ -109,12 +109,12 @@ public class AdManager
     /// </summary>
     public void LoadRewardVideoAd()
     {
-        var valuer = this.adDic.GetEnumerator();
-        while (valuer.MoveNext())
+        var enumerator = this.adDic.GetEnumerator();
+        while (enumerator.MoveNext())
         {
-            valuer.Current.Value.LoadRewardedVideoAds(null);
+            enumerator.Current.Value.LoadRewardedVideoAds(null);
         }
-        valuer.Dispose();
+        enumerator.Dispose();
     }
 
     /// <summary>
@@ -123,15 +123,15 @@ public class AdManager
     /// </summary>
     public bool IsLoadRewardVideoAd()
     {
-        var valuer = this.adDic.GetEnumerator();
-        while (valuer.MoveNext())
+        var enumerator = this.adDic.GetEnumerator();
+        while (enumerator.MoveNext())
         {
-            if (valuer.Current.Value.RewardBasedVideoIsLoaded())
+            if (enumerator.Current.Value.RewardBasedVideoIsLoaded())
             {
                 return true;
             }
         }
-        valuer.Dispose();
+        enumerator.Dispose();
         return false;
     }
 
@@ -143,32 +143,32 @@ public class AdManager
     public void ShowRewardVideoAd()
     {
         List<AdBase> adBases = new List<AdBase>();
-        List <int> RndNumber = new List<int>();
+        List <int> candidates = new List<int>();
 
         int dicLength = 0;
-        var valuer = this.adDic.GetEnumerator();
-        while (valuer.MoveNext())
+        var enumerator = this.adDic.GetEnumerator();
+        while (enumerator.MoveNext())
         {
-            adBases.Add(valuer.Current.Value);
-            RndNumber.Add(dicLength);
+            adBases.Add(enumerator.Current.Value);
+            candidates.Add(dicLength);
             dicLength += 1;
         }
-        valuer.Dispose();
+        enumerator.Dispose();
 
-        while(RndNumber.Count > 0)
+        while(candidates.Count > 0)
         {
             // Random.Range with ints excludes the upper bound, so the position always falls inside
-            // RndNumber.
-            int l = RndNumber[UnityEngine.Random.Range(0, RndNumber.Count)];
-            if (adBases[l].RewardBasedVideoIsLoaded())
+            // candidates.
+            int index = candidates[UnityEngine.Random.Range(0, candidates.Count)];
+            if (adBases[index].RewardBasedVideoIsLoaded())
             {
-                adBases[l].ShowRewardVideoAds();
+                adBases[index].ShowRewardVideoAds();
                 break;
             }
             else
             {
                 // Removing by value is exact because each index is in the list only once.
-                RndNumber.Remove(l);
+                candidates.Remove(index);
             }
         }
     }
@@ -200,22 +200,22 @@ public class AdManager
     #region 原生
     public void ShowNativeAd()
     {
-        var valuer = this.adDic.GetEnumerator();
-        while (valuer.MoveNext())
+        var enumerator = this.adDic.GetEnumerator();
+        while (enumerator.MoveNext())
         {
-            valuer.Current.Value.ShowNativeAd();
+            enumerator.Current.Value.ShowNativeAd();
         }
-        valuer.Dispose();
+        enumerator.Dispose();
     }
 
     public void CloseNativeAd()
     {
-        var valuer = this.adDic.GetEnumerator();
-        while (valuer.MoveNext())
+        var enumerator = this.adDic.GetEnumerator();
+        while (enumerator.MoveNext())
         {
-            valuer.Current.Value.CloseNativeAd();
+            enumerator.Current.Value.CloseNativeAd();
         }
-        valuer.Dispose();
+        enumerator.Dispose();
     }
     #endregion 原生
 
@@ -241,25 +241,25 @@ public class AdManager
 
     public void LoadIntersitialAd()
     {
-        var valuer = this.adDic.GetEnumerator();
-        while (valuer.MoveNext())
+        var enumerator = this.adDic.GetEnumerator();
+        while (enumerator.MoveNext())
         {
-            valuer.Current.Value.LoadInterstitialAds(null);
+            enumerator.Current.Value.LoadInterstitialAds(null);
         }
-        valuer.Dispose();
+        enumerator.Dispose();
     }
 
     public bool IsLoadIntersitialAd()
     {
-        var valuer = this.adDic.GetEnumerator();
-        while (valuer.MoveNext())
+        var enumerator = this.adDic.GetEnumerator();
+        while (enumerator.MoveNext())
         {
-            if (valuer.Current.Value.InterstitialAdsIsLoaded())
+            if (enumerator.Current.Value.InterstitialAdsIsLoaded())
             {
                 return true;
             }
         }
-        valuer.Dispose();
+        enumerator.Dispose();
         return false;
     }
 
@@ -269,29 +269,29 @@ public class AdManager
     public void ShowIntersitialAd()
     {
         List<AdBase> adBases = new List<AdBase>();
-        List<int> RndNumber = new List<int>();
+        List<int> candidates = new List<int>();
 
         int dicLength = 0;
-        var valuer = this.adDic.GetEnumerator();
-        while (valuer.MoveNext())
+        var enumerator = this.adDic.GetEnumerator();
+        while (enumerator.MoveNext())
         {
-            adBases.Add(valuer.Current.Value);
-            RndNumber.Add(dicLength);
+            adBases.Add(enumerator.Current.Value);
+            candidates.Add(dicLength);
             dicLength += 1;
         }
-        valuer.Dispose();
+        enumerator.Dispose();
 
-        while (RndNumber.Count > 0)
+        while (candidates.Count > 0)
         {
-            int l = RndNumber[UnityEngine.Random.Range(0, RndNumber.Count)];
-            if (adBases[l].InterstitialAdsIsLoaded())
+            int index = candidates[UnityEngine.Random.Range(0, candidates.Count)];
+            if (adBases[index].InterstitialAdsIsLoaded())
             {
-                adBases[l].ShowInterstitialAds();
+                adBases[index].ShowInterstitialAds();
                 break;
             }
             else
             {
-                RndNumber.Remove(l);
+                candidates.Remove(index);
             }
         }
     }

@@ -18,11 +18,11 @@ public class Ad_BaiSiAd : AdBase, IAdHelper
         adHelper.Init(this);
         // The manager class is looked up under the app's own package id, so it has to ship in that
         // package.
-        using (AndroidJavaClass ajc1 = new AndroidJavaClass(Application.identifier + ".BaiSiAdManager"))
+        using (AndroidJavaClass managerClass = new AndroidJavaClass(Application.identifier + ".BaiSiAdManager"))
         {
             // Both references are fetched once here; every other method calls through them and
             // needs Init to have run first.
-            adAppManager = ajc1.CallStatic<AndroidJavaObject>("getInstance");   //获取BaiSiAdManager实例对象
+            adAppManager = managerClass.CallStatic<AndroidJavaObject>("getInstance");   //获取BaiSiAdManager实例对象
             adAppManager.Call("InitAd");    //调用InitAd()方法初始化接口
             adAppHelper = adAppManager.Get<AndroidJavaObject>("adAppHelper");   //获取BaiSiAdHelper实例对象
         }

@@ -14,9 +14,9 @@ public class Ad_XiaoMiAd : AdBase, IAdHelper
         Ad_Helper adHelper = go.AddComponent<Ad_Helper>();
         adHelper.Init(this);
         // The class name is fixed here rather than built from the app id.
-        using (AndroidJavaClass ajc1 = new AndroidJavaClass( "com.galdevex.timebackad.XiaoMiSdkManager")) //获取广告策略包名相匹配类
+        using (AndroidJavaClass managerClass = new AndroidJavaClass( "com.galdevex.timebackad.XiaoMiSdkManager")) //获取广告策略包名相匹配类
         {
-            adAppManager = ajc1.CallStatic<AndroidJavaObject>("GetInstance");   //获取XiaoMiSdkManager实例对象
+            adAppManager = managerClass.CallStatic<AndroidJavaObject>("GetInstance");   //获取XiaoMiSdkManager实例对象
             adAppManager.Call("Init");      //调用Init()方法初始化接口
         }
     }

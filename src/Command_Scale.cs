@@ -21,9 +21,7 @@ public class Command_Scale : ICommand
     {
         if (Entity != null)
         {
-            var scale = Entity.trans.localScale;
-            scale = CurrentScale;
-            Entity.trans.localScale = scale;
+            Entity.trans.localScale = CurrentScale;
         }
     }
 
@@ -31,9 +29,7 @@ public class Command_Scale : ICommand
     {
         if (Entity != null)
         {
-            var scale = Entity.trans.localScale;
-            scale = NextScale;
-            Entity.trans.localScale = scale;
+            Entity.trans.localScale = NextScale;
         }
     }
 }

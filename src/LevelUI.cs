@@ -77,9 +77,9 @@ public class LevelUI : MonoBehaviour
 
             // Endless mode borrows the enemy setup of a random level but replaces its win
             // condition with Endless.
-            LevelConfigDataJson levelYaml = Singleton<GameData>.instance.LevelConfig;
-            int index = UnityEngine.Random.Range(0,levelYaml.Data.Length);
-            LevelConfigData data = levelYaml.Data[index];
+            LevelConfigDataJson levelConfig = Singleton<GameData>.instance.LevelConfig;
+            int index = UnityEngine.Random.Range(0,levelConfig.Data.Length);
+            LevelConfigData data = levelConfig.Data[index];
             LevelConfigData newData = new LevelConfigData();
             newData.LevelId = data.LevelId;
             newData.WinCondition = WinTypeEnum.Endless;
@@ -97,13 +97,13 @@ public class LevelUI : MonoBehaviour
 
     private void InitLevelData()
     {
-        LevelConfigDataJson levelYaml = Singleton<GameData>.instance.LevelConfig;
-        for (int i = 0; i < levelYaml.Data.Length; i++)
+        LevelConfigDataJson levelConfig = Singleton<GameData>.instance.LevelConfig;
+        for (int i = 0; i < levelConfig.Data.Length; i++)
         {
             LevelItem levelItem = Instantiate(this.m_Item);
             // Items are numbered from 1. A level is locked while its LevelId is above the player's
             // CurrentLevel.
-            levelItem.Init(i+1 , levelYaml.Data[i] , (levelYaml.Data[i].LevelId > Singleton<GameData>.instance.CurrentLevel));
+            levelItem.Init(i+1 , levelConfig.Data[i] , (levelConfig.Data[i].LevelId > Singleton<GameData>.instance.CurrentLevel));
             levelItem.transform.SetParent(this.m_Root.transform);
             levelItem.transform.localScale = Vector3.one;
             levelItem.gameObject.SetActive(true);
@@ -136,10 +136,10 @@ public class LevelUI : MonoBehaviour
     {
         this.UIState(true);
         // A level won since the list was made is unlocked now.
-        LevelConfigDataJson levelYaml = Singleton<GameData>.instance.LevelConfig;
+        LevelConfigDataJson levelConfig = Singleton<GameData>.instance.LevelConfig;
         for (int i = 0; i < this.m_Items.Count; i++)
         {
-            this.m_Items[i].Init(i+1 , levelYaml.Data[i] , (levelYaml.Data[i].LevelId > Singleton<GameData>.instance.CurrentLevel));
+            this.m_Items[i].Init(i+1 , levelConfig.Data[i] , (levelConfig.Data[i].LevelId > Singleton<GameData>.instance.CurrentLevel));
         }
         Color c = this.m_mask.color;
         c.a = 0.0f;
@@ -202,7 +202,7 @@ public class LevelUI : MonoBehaviour
         newData.Condition2 = this.m_LevelData.Condition2;
         NotifyStartLevel notifyStartLevel = GameEvent.EventBase<NotifyStartLevel>.Build();
         // Only an Endless win condition starts a non-normal run.
-        notifyStartLevel.Normal = (newData.WinCondition == WinTypeEnum.Endless) ? false : true;
+        notifyStartLevel.Normal = newData.WinCondition != WinTypeEnum.Endless;
         notifyStartLevel.LevelData = newData;
         notifyStartLevel.Trigger();
     }

@@ -47,21 +47,21 @@ public class LoadingUI : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Fades all images and the text in over duration1, holds 2.5 s, runs OnFinish, then fades out
-	/// over duration2 and hides the object. A zero duration jumps straight to full or zero alpha,
+	/// Fades all images and the text in over durationOpen, holds 2.5 s, runs OnFinish, then fades out
+	/// over durationClose and hides the object. A zero duration jumps straight to full or zero alpha,
 	/// which also avoids a divide by zero.
 	/// </summary>
-	IEnumerator Show (float duration1, float duration2) {
+	IEnumerator Show (float durationOpen, float durationClose) {
 		AdManager.Instance.ShowNativeAd ();
 
 		float a = 0;
 
 		while (a < 1) {
 			SetColor (a);
-			if (duration1 == 0) {
+			if (durationOpen == 0) {
 				a = 1;
 			} else {
-				a = a + Time.deltaTime * 1f / duration1;
+				a = a + Time.deltaTime / durationOpen;
 			}
 
 			yield return null;
@@ -91,10 +91,10 @@ public class LoadingUI : MonoBehaviour {
 		while (a > 0) {
 
 			SetColor (a);
-			if (duration2 == 0) {
+			if (durationClose == 0) {
 				a = 0;
 			} else {
-				a = a - Time.deltaTime * 1f / duration2;
+				a = a - Time.deltaTime / durationClose;
 			}
 
 			yield return null;

@@ -5,7 +5,7 @@ public class OvalBulletEntity : BulletBase
 {
     #region Private Stuffs
  
-    int i = 0;
+    int spinDirection = 0;
 
     #endregion
 
@@ -20,7 +20,7 @@ public class OvalBulletEntity : BulletBase
         base.Init();
         // Pow(-1, 0 or 1) gives 1 or -1, so each bullet spins one degree per tick in a direction
         // picked once per Init.
-        i = Convert.ToInt32(Mathf.Pow(-1.0f,UnityEngine.Random.Range(0,2)));
+        spinDirection = Convert.ToInt32(Mathf.Pow(-1.0f,UnityEngine.Random.Range(0,2)));
     }
     public override void OnTimeGoOn(int currentTime, int outTime)
     {
@@ -36,7 +36,7 @@ public class OvalBulletEntity : BulletBase
         }
         if(isBound) this.time += Time.fixedDeltaTime;
         Command_Move command_Move = new Command_Move(this,this.trans.position,this.trans.position-new Vector3(0.0f,speed));
-        Command_Spin command_Spin = new Command_Spin(this,this.trans.eulerAngles,this.trans.eulerAngles+new Vector3(0.0f,0.0f,i));
+        Command_Spin command_Spin = new Command_Spin(this,this.trans.eulerAngles,this.trans.eulerAngles+new Vector3(0.0f,0.0f,spinDirection));
         command_Move.AddCommand(command_Spin);
         command_Move.Execute();
         // One command per tick. Dictionary.Add throws if this tick already has an entry. The tick

@@ -82,8 +82,8 @@ public class Player : EntityBase
         }
     }
 
-    public void BulletProof(bool b)
+    public void BulletProof(bool active)
     {
-        bulletProof.SetActive(b);
+        bulletProof.SetActive(active);
     }
 }

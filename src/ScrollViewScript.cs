@@ -81,12 +81,12 @@ void Awake()
         Drag(eventData.delta);
     }
 
-    private void Drag(Vector3 detla)
+    private void Drag(Vector3 delta)
     {
         if(this.m_Horizontal)
-            this.m_Layout.transform.localPosition += detla.x * Vector3.right;
+            this.m_Layout.transform.localPosition += delta.x * Vector3.right;
         if(this.m_Vertical)
-            this.m_Layout.transform.localPosition += detla.y * Vector3.up;
+            this.m_Layout.transform.localPosition += delta.y * Vector3.up;
         this.Check();
     }
 
@@ -158,9 +158,9 @@ void Awake()
         {
             // Subtracts the remainder to align to the cell grid. With x = -230 and a step of 100,
             // the remainder is -30 and the target becomes -200.
-            var py = (this.m_AmendPos.x % (this.m_Layout.cellSize.x + this.m_Layout.spacing.x));
-            var px = (this.m_AmendPos.y % (this.m_Layout.cellSize.y + this.m_Layout.spacing.y));
-            this.m_AmendPos -= new Vector3(py,px);
+            var offsetX = (this.m_AmendPos.x % (this.m_Layout.cellSize.x + this.m_Layout.spacing.x));
+            var offsetY = (this.m_AmendPos.y % (this.m_Layout.cellSize.y + this.m_Layout.spacing.y));
+            this.m_AmendPos -= new Vector3(offsetX,offsetY);
             this.m_Amend = true;
         }
 

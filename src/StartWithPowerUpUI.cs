@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 public class StartWithPowerUpUI : MonoBehaviour {
-	private int i;
+	private int boostIndex;
 	[SerializeField]
 	private Text iconDescText;
 	[SerializeField]
@@ -30,18 +30,18 @@ public class StartWithPowerUpUI : MonoBehaviour {
 	private void OnEnable () {
 		if (AdManager.Instance.UseAd && AdManager.Instance.IsLoadRewardVideoAd ()) {
 			Singleton<AnalysisManager>.instance.Analysis ("屏幕浏览", "WatchVideoToBoostUI");
-			// Picks 0, 1 or 2, since the upper bound is exclusive. The same i chooses the label,
-			// sprites[i] and the boost granted on reward, so sprite needs at least three entries
+			// Picks 0, 1 or 2, since the upper bound is exclusive. The same index chooses the label,
+			// sprite[boostIndex] and the boost granted on reward, so sprite needs at least three entries
 			// in that order.
-			i = Random.Range (0, 3);
-			if (i == 0) {
+			boostIndex = Random.Range (0, 3);
+			if (boostIndex == 0) {
 				iconDescText.text = Singleton<Localization>.instance.GetLable ("SpeedUp").ToUpper ();
-			} else if (i == 1) {
+			} else if (boostIndex == 1) {
 				iconDescText.text = Singleton<Localization>.instance.GetLable ("PowerUp").ToUpper ();
-			} else if (i == 2) {
+			} else if (boostIndex == 2) {
 				iconDescText.text = Singleton<Localization>.instance.GetLable ("RecoverySpeedUp").ToUpper ();
 			}
-			iconImage.sprite = sprite[i];
+			iconImage.sprite = sprite[boostIndex];
 		} else {
 			// With no ad ready, the round starts at once without a boost.
 			OnClickClose ();
@@ -68,12 +68,12 @@ public class StartWithPowerUpUI : MonoBehaviour {
 	/// Runs before or without close. It applies only the boost chosen in OnEnable, then
 	/// unsubscribes itself so a later video cannot grant it again.
 	/// </summary>
-	private void Instance_HandleRewardBasedVideoRewarded (string arg1, double arg2, object arg3) {
-		if (i == 0) {
+	private void Instance_HandleRewardBasedVideoRewarded (string type, double amount, object obj) {
+		if (boostIndex == 0) {
 			Singleton<GameData>.instance.Temp_SetPlayerSpeed (0.015f);
-		} else if (i == 1) {
+		} else if (boostIndex == 1) {
 			Singleton<GameData>.instance.Temp_SetMaxTimeBack (1.5f);
-		} else if (i == 2) {
+		} else if (boostIndex == 2) {
 			Singleton<GameData>.instance.Temp_SetRecoverSpeed (0.0045f);
 		}
 

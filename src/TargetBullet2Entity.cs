@@ -41,9 +41,9 @@ public class TargetBullet2Entity : BulletBase
         // tan(pi/4) = 1, the edges are (-1,-1) and (1,-1), normalized.
         if(Vector3.Dot(forward,Vector3.down) < Mathf.Cos(angle))
         {
-            float temp = Mathf.Tan(angle);
-            Vector3 v1 = new Vector3(-temp,-1).normalized;
-            Vector3 v2 = new Vector3(temp,-1).normalized;
+            float tan = Mathf.Tan(angle);
+            Vector3 v1 = new Vector3(-tan,-1).normalized;
+            Vector3 v2 = new Vector3(tan,-1).normalized;
             if(Vector3.Angle(v1,forward) <= Vector3.Angle(v2,forward))
             {
                 forward = v1;

@@ -48,7 +48,7 @@ public class TestSample : MonoBehaviour
         }
     }
 
-    private void Instance_HandleRewardBasedVideoRewarded(string arg1, double arg2, object arg3)
+    private void Instance_HandleRewardBasedVideoRewarded(string type, double amount, object obj)
     {
         Debug.Log("SDLFKJDF");
     }
